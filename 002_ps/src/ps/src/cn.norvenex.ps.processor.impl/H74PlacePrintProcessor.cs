@@ -1,0 +1,105 @@
+using System;
+using cn.norvenex.ps.xml;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Collections;
+
+namespace cn.norvenex.ps.processor.impl
+{
+	/// <summary>
+	/// H74PlacePrintProcessor 的摘要说明。
+	/// </summary>
+	public class H74PlacePrintProcessor:PrintProcessAdapter
+	{
+		public H74PlacePrintProcessor()
+		{
+		}
+		private System.Drawing.Font titleFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font placeFont = new System.Drawing.Font("黑体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font numberFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		public override string getIdentifier()
+		{
+			return "H74P";
+		}
+		public override ArrayList getPrintItemList()
+		{
+			ArrayList result = new ArrayList();
+			result.Add(new PrintItem("划菜单",80,true,titleFont));
+			//消费单头
+			Row csdetailRow = (Row)content.getRowsByScope("csdetail")[0];
+			Row csSumRow    = (Row)content.getRowsByScope("sum")[0];
+
+			if(csSumRow!=null)
+			{
+				result.Add(new PrintItem("消费单号："+csSumRow.getCellText("consumesheet_no"),0,true,textFont));
+				result.Add(new PrintItem("入单人　："+csSumRow.getCellText("addemp_name"),0,true,textFont));
+				result.Add(new PrintItem("入单时间："+csSumRow.getCellText("input_time"),0,true,textFont));
+			}
+			result.Add(new PrintItem("--------------------------------------",0,true,textFont));
+			result.Add(new PrintItem("房台",0,true,textFont));
+			result.Add(new PrintItem("菜品",40,false,textFont));
+			result.Add(new PrintItem("数量",180,false,textFont));
+			//消费单体
+			ArrayList list = content.getRowsByScope("csdetail");
+			
+			foreach(Row row in list)
+			{
+				String istitle = row.getCellText("istitle");
+				if(istitle!=null&&istitle.Equals("Y"))
+				{
+					result.Add(new PrintItem(row.getCellText("consumeitem_name"),0,true,textFont));
+				}
+				else
+				{
+					result.Add(new PrintItem(row.getCellText("place_no"),0,true,placeFont));
+					String item = row.getCellText("consumeitem_name");
+					if(item.Length>8)
+					{
+						result.Add(new PrintItem(item.Substring(0,8),40,false,textFont));
+						result.Add(new PrintItem(row.getCellText("quantity"),180,false,placeFont));
+						result.Add(new PrintItem(item.Substring(8,item.Length-8),40,true,textFont));
+					}
+					else
+					{
+						result.Add(new PrintItem(item,40,false,textFont));
+						result.Add(new PrintItem(row.getCellText("quantity"),180,false,placeFont));
+					}
+					String method=row.getCellText("domethods");
+					if(method.Length>12)
+					{
+						result.Add(new PrintItem(method.Substring(0,12),40,true,textFont));
+						result.Add(new PrintItem(method.Substring(12,method.Length-12),40,true,textFont));
+					}
+					else
+					{
+						result.Add(new PrintItem(method,40,true,textFont));
+					}
+				}
+			}			
+			return result;
+		}
+		
+		//参数可设置
+		public override int getPageCount()
+		{
+			return 56;
+		}
+		public override float getTopMargin()
+		{
+			return 5;
+		}
+		public override float getLeftMargin()
+		{
+			return 2;
+		}
+		public override float getRowInterval()
+		{
+			return 2;
+		}
+		public override float getColInterval()
+		{
+			return 1;
+		}
+	}
+}

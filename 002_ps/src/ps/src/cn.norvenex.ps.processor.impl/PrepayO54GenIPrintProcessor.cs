@@ -1,0 +1,108 @@
+using System;
+using cn.norvenex.ps.xml;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Collections;
+
+namespace cn.norvenex.ps.processor.impl
+{
+	/// <summary>
+	/// PrepayO54GenIPrintProcessor 的摘要说明。
+	/// </summary>
+	public class PrepayO54GenIPrintProcessor:PrintProcessAdapter
+	{
+		public PrepayO54GenIPrintProcessor()
+		{
+		}
+
+		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font itemFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		
+		public override string getIdentifier()
+		{
+			return "PO54";
+		}
+		
+		public override ArrayList getPrintItemList()
+		{
+			ArrayList result = new ArrayList();
+
+			Row csdetailRow = (Row)content.getRowsByScope("csdetail")[0];
+			String id       = csdetailRow.Id;  //不呼出
+			String isUpdate = csdetailRow.getCellText("isUpdate");
+			string consumesheet_no=csdetailRow.getCellText("consumesheet_no");
+			result.Add(new PrintItem("消费单号："+consumesheet_no,0,true,textFont));
+			result.Add(new PrintItem("号码牌："+csdetailRow.getCellText("customer_no"),0,true,itemFont));	
+		
+			String item = csdetailRow.getCellText("consumeitem_name");
+			
+			if(item.Length>7)
+			{
+				String leftItem   = item.Substring(7);
+				item				  =  item.Substring(0,7);
+				result.Add(new PrintItem(item,0,true,itemFont));	
+				result.Add(new PrintItem(leftItem,0,true,itemFont));	
+			}
+			else
+			{
+				result.Add(new PrintItem(item,0,true,itemFont));
+			}
+			
+			
+			string quantity = csdetailRow.getCellText("quantity") + csdetailRow.getCellText("unit_name");
+			String is_present  = csdetailRow.getCellText("ispresent_flag");
+			if(is_present.Equals("Y"))
+			{
+				quantity+="(送)";
+			}
+			if(isUpdate.Equals("true"))
+			{
+				quantity+="（退）";
+			}
+			result.Add(new PrintItem("数量："+quantity,0,true,itemFont));
+			
+			String method = csdetailRow.getCellText("domethods");
+			if(method!=null)
+			{
+				if(method.Length>7)
+				{
+					String leftMethod  = method.Substring(7);
+					method = method.Substring(0,7);
+					result.Add(new PrintItem(method,0,true,itemFont));
+					result.Add(new PrintItem(leftMethod,0,true,itemFont));
+				}
+				else if (method.Length>0)
+				{
+					result.Add(new PrintItem(method,0,true,itemFont));
+				}
+			}
+						
+
+			result.Add(new PrintItem("入单人姓名："+csdetailRow.getCellText("addemp_name"),0,true,textFont));
+			result.Add(new PrintItem("时间："+csdetailRow.getCellText("input_time"),0,true,textFont));
+			return result;
+		}
+		
+		//参数可设置
+		public override int getPageCount()
+		{
+			return 10000;
+		}
+		public override float getTopMargin()
+		{
+			return 0;
+		}
+		public override float getLeftMargin()
+		{
+			return 5;
+		}
+		public override float getRowInterval()
+		{
+			return 2;
+		}
+		public override float getColInterval()
+		{
+			return 1;
+		}
+	}
+}

@@ -52,7 +52,14 @@ namespace cn.norvenex.ps
             bool isPrinterValid = true;
             if ((printer_name != null) && (printer_name.Length > 0))
             {
-                printDocument.PrinterSettings.PrinterName = printer_name;
+                try
+                {
+                    printDocument.PrinterSettings.PrinterName = printer_name;
+                }
+                catch (NullReferenceException)
+                {
+                    // Mono keeps the name, then fails to read the settings of a printer it doesn't have
+                }
                 if (!printDocument.PrinterSettings.IsValid)
                 {
                     isPrinterValid = false;

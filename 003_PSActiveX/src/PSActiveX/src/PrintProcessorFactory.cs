@@ -45,8 +45,12 @@ namespace cn.norvenex.ps.processor
 			processors.Add(bonusPrintProcessor.getIdentifier(), bonusPrintProcessor);
             IPrintProcessor I74PlacePrintProcessor = new I74PlacePrintProcessor();
             processors.Add(I74PlacePrintProcessor.getIdentifier(), I74PlacePrintProcessor);
+            IPrintProcessor I74CPlacePrintProcessor = new I74CPlacePrintProcessor();
+            processors.Add(I74CPlacePrintProcessor.getIdentifier(), I74CPlacePrintProcessor);
             IPrintProcessor I54PlacePrintProcessor = new I54PlacePrintProcessor();
             processors.Add(I54PlacePrintProcessor.getIdentifier(), I54PlacePrintProcessor);
+            IPrintProcessor I54QPlacePrintProcessor = new I54QPlacePrintProcessor();
+            processors.Add(I54QPlacePrintProcessor.getIdentifier(), I54QPlacePrintProcessor);
             IPrintProcessor BS120PlaceCyPrintProcessor = new BS120PlaceCyPrintProcessor();
             processors.Add(BS120PlaceCyPrintProcessor.getIdentifier(), BS120PlaceCyPrintProcessor);
             IPrintProcessor BSCUSTPrintProcessor = new BSCUSTPrintProcessor();

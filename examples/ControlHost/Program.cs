@@ -54,7 +54,12 @@ namespace ControlHost
             MethodInfo method = null;
             foreach (MethodInfo candidate in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (candidate.Name == words[0] && candidate.GetParameters().Length == words.Length - 1)
+                int inputs = 0;
+                foreach (ParameterInfo parameter in candidate.GetParameters())
+                {
+                    inputs += parameter.IsOut ? 0 : 1;
+                }
+                if (candidate.Name == words[0] && inputs == words.Length - 1)
                 {
                     method = candidate;
                 }
@@ -66,17 +71,17 @@ namespace ControlHost
             }
             ParameterInfo[] parameters = method.GetParameters();
             object[] values = new object[parameters.Length];
+            int next = 1;
             for (int i = 0; i < parameters.Length; i++)
             {
-                string word = words[i + 1];
-                if (word.StartsWith("@"))
-                {
-                    word = File.ReadAllText(word.Substring(1));
-                }
-                Type type = parameters[i].ParameterType;
                 if (!parameters[i].IsOut)
                 {
-                    values[i] = Convert.ChangeType(word, type.IsByRef ? type.GetElementType() : type);
+                    string word = words[next++];
+                    if (word.StartsWith("@"))
+                    {
+                        word = File.ReadAllText(word.Substring(1));
+                    }
+                    values[i] = Convert.ChangeType(word, parameters[i].ParameterType);
                 }
             }
             object result = method.Invoke(target, values);

@@ -25,6 +25,7 @@ struct event {
 
 static int opened = 0;
 static int pending = 0;
+static char events_name[512];
 static long events_read = 0;
 static struct event last[STATES];
 static FILE *records[LINES];
@@ -57,6 +58,10 @@ static void read_line_event(void)
     FILE *f;
     if (!name || !(f = fopen(name, "r")))
         return;
+    if (strcmp(name, events_name) != 0) {
+        snprintf(events_name, sizeof(events_name), "%s", name);
+        events_read = 0;
+    }
     if (fseek(f, events_read, SEEK_SET) == 0 && fgets(text, sizeof(text), f)) {
         events_read = ftell(f);
         if (sscanf(text, "%d %d %63s", &state, &line, num) >= 2 && state > 0 && state < STATES)

@@ -8,7 +8,7 @@ namespace PSActiveX.Tests
     /// <summary>Builds the XML content of a ticket.</summary>
     public static class Xml
     {
-        /// <summary>Each scope name starts a row, each "name=text" is a cell of that row.</summary>
+        /// <summary>Each "scope" or "scope#id" starts a row, each "name=text" is a cell of that row.</summary>
         public static string Of(params string[] scopesAndCells)
         {
             StringBuilder xml = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><content>");
@@ -18,7 +18,8 @@ namespace PSActiveX.Tests
                 int equals = item.IndexOf('=');
                 if (equals < 0)
                 {
-                    xml.Append(open ? "</row>" : "").Append("<row scope=\"" + item + "\" id=\"1\">");
+                    string[] scopeAndId = (item + "#1").Split('#');
+                    xml.Append(open ? "</row>" : "").Append("<row scope=\"" + scopeAndId[0] + "\" id=\"" + scopeAndId[1] + "\">");
                     open = true;
                 }
                 else
@@ -33,8 +34,21 @@ namespace PSActiveX.Tests
     /// <summary>Closes a message box that the code under test shows, as its user would.</summary>
     public static class MessageBoxes
     {
-        /// <summary>Closes the open message box, if any, and answers its text.</summary>
-        public static string CloseOne()
+        /// <summary>Runs the action, closing each message box that it shows; answers the last one's text, or null.</summary>
+        public static string While(System.Action action)
+        {
+            string shown = null;
+            using (Timer closer = new Timer())
+            {
+                closer.Interval = 200;
+                closer.Tick += delegate { shown = CloseOne() ?? shown; };
+                closer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        static string CloseOne()
         {
             foreach (Form form in Application.OpenForms)
             {

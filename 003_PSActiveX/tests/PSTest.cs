@@ -60,14 +60,10 @@ namespace PSActiveX.Tests
         public void NamesAMissingPrinterAndPrintsNothing()
         {
             string[] before = Pdfs();
-            string shown = null;
+            string shown;
             using (PS ps = new PS())
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
             {
-                closer.Interval = 200;
-                closer.Tick += delegate { shown = MessageBoxes.CloseOne() ?? shown; };
-                closer.Start();
-                ps.print("NoSuchPrinter", "BONS", Xml.Of("accountdetail", "member_no=M0001"));
+                shown = MessageBoxes.While(() => ps.print("NoSuchPrinter", "BONS", Xml.Of("accountdetail", "member_no=M0001")));
             }
             Assert.Equal("系统没有名称为NoSuchPrinter的打印机，请仔细检查您的设置是否正确！", shown);
             Assert.Null(NewPdfText(before, 5));

@@ -129,7 +129,7 @@ namespace cn.norvenex.ps.processor.impl
 				pItemList.Add(new PrintItem(itemName,30f,false,textFont));
 			    
 				pItemList.Add(new PrintItem(r.getCellText("quantity")+"/"+r.getCellText("unit_name"),136f,false,textFont));
-				string own_sum = r.getCellText("own_sum");
+				string own_sum = r.getCellText("sub_sum");
 				if(r.getCellText("ispresent_flag")!=null && r.getCellText("ispresent_flag").Equals("Y")){
 					own_sum += "(送)";
 				}

@@ -1,6 +1,11 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace PSActiveX.Tests
@@ -38,7 +43,7 @@ namespace PSActiveX.Tests
         public static string While(System.Action action)
         {
             string shown = null;
-            using (Timer closer = new Timer())
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
             {
                 closer.Interval = 200;
                 closer.Tick += delegate { shown = CloseOne() ?? shown; };
@@ -58,6 +63,36 @@ namespace PSActiveX.Tests
                     form.Close();
                     return (string)text.GetValue(form);
                 }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>The tickets that the KitchenPrinter queue printed: cups-pdf writes each one into ~/PDF.</summary>
+    public static class Printed
+    {
+        static readonly string PdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+        public static string[] Pdfs()
+        {
+            return Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
+        }
+
+        /// <summary>The text of a PDF that wasn't there before, or null when none comes within the seconds.</summary>
+        public static string NewPdfText(string[] before, int seconds)
+        {
+            for (int i = 0; i < seconds * 4; i++)
+            {
+                string pdf = Pdfs().Except(before).FirstOrDefault();
+                if (pdf != null)
+                {
+                    Thread.Sleep(500);
+                    Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+                    string text = pdftotext.StandardOutput.ReadToEnd();
+                    pdftotext.WaitForExit();
+                    return text;
+                }
+                Thread.Sleep(250);
             }
             return null;
         }

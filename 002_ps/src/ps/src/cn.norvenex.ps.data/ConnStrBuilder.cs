@@ -67,8 +67,8 @@ namespace cn.norvenex.ps.data
 			{
 				
 			String configFilePath = System.Windows.Forms.Application.ExecutablePath;
-			configFilePath = configFilePath.Substring(0,configFilePath.LastIndexOf("\\"));
-			configFilePath = configFilePath+"\\"+CONFIGXML_NAME;			
+			configFilePath = configFilePath.Substring(0,configFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+			configFilePath = configFilePath+System.IO.Path.DirectorySeparatorChar+CONFIGXML_NAME;			
 		
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.Load(configFilePath);

@@ -9,8 +9,8 @@ namespace cn.norvenex.ps.processor.impl {
 	/// <summary>
 	/// @Summary ISO 54mm general print processor.
 	/// </summary>
-	public class PrepayO54GenIPrintProcessor : PrintProcessAdapter {
-		public PrepayO54GenIPrintProcessor() {
+	public class PrepayO54GenlPrintProcessor : PrintProcessAdapter {
+		public PrepayO54GenlPrintProcessor() {
 		}
 		public override string getIdentifier() { 
 			return "PO54";

@@ -47,7 +47,7 @@ namespace cn.norvenex.ps.processor {
 			IPrintProcessor pp4 = new PrepayOIGenlPrintProcessor();
 			processors.Add(pp4.getIdentifier(), pp4);
 
-			IPrintProcessor pp5 = new PrepayO54GenIPrintProcessor();
+			IPrintProcessor pp5 = new PrepayO54GenlPrintProcessor();
 			processors.Add(pp5.getIdentifier(), pp5);
 
 			IPrintProcessor pp6 = new PrepayOutItemSheetPrintProcessor();

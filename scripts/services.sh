@@ -1,8 +1,7 @@
 #!/usr/bin/env bash
 # Installs what the project needs and starts the stand-ins that its programs and tests use:
 # Xvfb on display :99, and cupsd with the cups-pdf queue KitchenPrinter (tickets land in ~/PDF).
-# Run as root. Source it (". scripts/services.sh") to keep DISPLAY.
-set -e
+# Run as root. Source it (". scripts/services.sh") to keep DISPLAY; it leaves the shell's options alone.
 need=""
 for p in mono-complete libgdiplus xvfb cups printer-driver-cups-pdf fonts-wqy-microhei poppler-utils gcc sqlite3; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"

@@ -34,6 +34,15 @@ namespace CallNotify.Tests
             {
                 Assert.Equal(-1, control.CheckDevice());
             }
+            // a device whose port is busy is opened again by the next call, once the port is free
+            using (cn.norvenex.callnotify.CallNotify control = Control("1", "5 1"))
+            {
+                Environment.SetEnvironmentVariable("HBME_BUSY", "1");
+                Assert.Equal(1, control.CheckDevice());
+                Assert.Equal("-1&", control.GetCallInfo());
+                Environment.SetEnvironmentVariable("HBME_BUSY", null);
+                Assert.Equal("5&", control.GetCallInfo());
+            }
         }
 
         [Fact]
@@ -88,8 +97,9 @@ namespace CallNotify.Tests
             {
                 ((IObjectSafety)control).GetInterfacceSafyOptions(0, out supported, out enabled);
             }
+            // safe for the page's script, and claims no option that it doesn't support
             Assert.Equal(1, supported);
-            Assert.Equal(2, enabled);
+            Assert.Equal(1, enabled);
         }
     }
 }

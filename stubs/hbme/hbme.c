@@ -2,6 +2,7 @@
  * Stand-in for the driver of the call-management device (hbme), which can't be had here.
  * It holds only the functions that CallNotify calls, on one simulated device:
  *  - HBME_DEVICES sets how many devices HBME_EnumDevices finds (1 when unset, 0 for none);
+ *  - HBME_BUSY=1 makes HBME_InitDev fail, as on a port that another program holds;
  *  - the events of the telephone line (1 incoming, 5 off-hook, 12 answered, 13 called) are read
  *    from the text file named by HBME_EVENTS, one event per check, each line "state line number";
  *  - Dial makes a pending dialling event (2) and SoftPutDown a pending on-hook event (4);
@@ -85,8 +86,9 @@ char *HBME_GetDevicePort(int index)
 
 int HBME_InitDev(const char *com, int baudrate, int st)
 {
-    opened = 1;
-    return 1;
+    const char *busy = getenv("HBME_BUSY");
+    opened = !(busy && atoi(busy));
+    return opened;
 }
 
 void HBME_CloseDev(void)

@@ -50,11 +50,10 @@ namespace cn.norvenex.callnotify
             {
                 //获取第一个设备的通讯端口
                 string comPort = Hbme.HBME_GetDevicePort(0);
-                //初始化通话管理设备
-                Hbme.HBME_InitDev(comPort, BAUDRATE2, 1);
+                //初始化通话管理设备，失败时下次调用再初始化
+                initialed = Hbme.HBME_InitDev(comPort, BAUDRATE2, 1);
                 //清空设备中的来电查询状态
                 Hbme.HBME_ClearCheckState();
-                initialed = true;
             }
 
             return 1;
@@ -210,7 +209,7 @@ namespace cn.norvenex.callnotify
         public void GetInterfacceSafyOptions(int riid, out int pdwSupportedOptions, out int pdwEnabledOptions)
         {
             pdwSupportedOptions = 1;
-            pdwEnabledOptions = 2;
+            pdwEnabledOptions = 1;
         }
 
         public void SetInterfaceSafetyOptions(int riid, int dwOptionsSetMask, int dwEnabledOptions)

@@ -106,7 +106,7 @@ namespace cn.norvenex.ps
 		public void GetInterfacceSafyOptions(System.Int32 riid, out System.Int32  pdwSupportedOptions, out System.Int32 pdwEnabledOptions)
 		{
 			pdwSupportedOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER;
-			pdwEnabledOptions = INTERFACESAFE_FOR_UNTRUSTED_DATA;
+			pdwEnabledOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER;
 		}
 
 		public void SetInterfaceSafetyOptions(System.Int32 riid, System.Int32 dwOptionsSetMask, System.Int32 dwEnabledOptions)

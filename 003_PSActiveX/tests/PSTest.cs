@@ -36,5 +36,17 @@ namespace PSActiveX.Tests
             Assert.Equal("系统没有名称为NoSuchPrinter的打印机，请仔细检查您的设置是否正确！", shown);
             Assert.Null(Printed.NewPdfText(before, 5));
         }
+
+        [Fact]
+        public void IsSafeToScriptAndEnablesOnlyWhatItSupports()
+        {
+            int supported, enabled;
+            using (PS ps = new PS())
+            {
+                ((IObjectSafety)ps).GetInterfacceSafyOptions(0, out supported, out enabled);
+            }
+            Assert.Equal(1, supported);
+            Assert.Equal(1, enabled);
+        }
     }
 }

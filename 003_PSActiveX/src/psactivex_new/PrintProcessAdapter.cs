@@ -19,6 +19,8 @@ namespace cn.norvenex.ps.processor
 
 		//打印内容
 		protected Content content = null;
+		//打印格式，各打印项共用
+		private StringFormat stringFormat = new StringFormat();
 
 		public PrintProcessAdapter()
 		{
@@ -93,7 +95,7 @@ namespace cn.norvenex.ps.processor
 					                  Brushes.Black,
 					                  leftMargin + printItem.PrintX, 
 					                  this.getTopMargin() + printItem.PrintY, 
-					                  new StringFormat());
+					                  stringFormat);
 			}
 			
 			
@@ -131,7 +133,7 @@ namespace cn.norvenex.ps.processor
 					e.Graphics.DrawString(currentPrintItem.Text,
 						currentPrintItem.PrintFont,Brushes.Black,
 						currentPointX,currentPointY,
-						new StringFormat());
+						stringFormat);
 					printItemList.Remove(currentPrintItem);
 				}
 				if(printItemList.Count > 0)
@@ -158,7 +160,7 @@ namespace cn.norvenex.ps.processor
 					Brushes.Black,
 					leftMargin + printItem.PrintX, 
 					this.getTopMargin() + printItem.PrintY, 
-					new StringFormat());
+					stringFormat);
 			}
 			
 		 }

@@ -38,7 +38,8 @@ namespace cn.norvenex.ps.processor.impl
             {
                 length = 10;
             }
-            Row rowSum = (Row)content.getRowsByScope("sum")[0];
+            ArrayList sumRows = content.getRowsByScope("sum");
+            Row rowSum = sumRows.Count > 0 ? (Row)sumRows[0] : null;
             Row rowTogo = (Row)content.getRowsByScope("togo")[0];
             printItemList.Add(new PrintItem("   ", 0, true, titleFont));
             printItemList.Add(new PrintItem("    ", 0, true, titleFont));
@@ -114,7 +115,7 @@ namespace cn.norvenex.ps.processor.impl
             }
             printItemList.Add(new PrintItem("", 0,true, textFont));
             printItemList.Add(new PrintItem("合计：", 120, true, textFont));
-            printItemList.Add(new PrintItem(rowSum.getCellText("balance_sum"), 165, false, textFont));
+            printItemList.Add(new PrintItem(rowSum != null ? rowSum.getCellText("balance_sum") : "", 165, false, textFont));
 			return printItemList;
 		}
 

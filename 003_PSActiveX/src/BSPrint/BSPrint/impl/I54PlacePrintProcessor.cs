@@ -41,7 +41,8 @@ namespace cn.norvenex.ps.processor.impl
 			{
 				chamberNameLeng = 9;
 			}
-			Row rowsum = (Row) content.getRowsByScope("sum")[0];
+			ArrayList sumRows = content.getRowsByScope("sum");
+			Row rowsum = sumRows.Count > 0 ? (Row) sumRows[0] : null;
 			Row togorow = (Row) content.getRowsByScope("togo")[0];
 			int chamberNameOffset = (9-chamberNameLeng)*100/9;
 			
@@ -110,7 +111,7 @@ namespace cn.norvenex.ps.processor.impl
 			}
 			//打印合计
 			printItemList.Add(new PrintItem("合计：", 106, true, textFont));
-			printItemList.Add(new PrintItem(rowsum.getCellText("balance_sum"), 130, false, textFont));
+			printItemList.Add(new PrintItem(rowsum != null ? rowsum.getCellText("balance_sum") : "", 130, false, textFont));
 
 			return printItemList;
 		}

@@ -95,6 +95,9 @@ namespace ps.Tests
             Assert.Equal(new[] { "划菜单", "消费单号：C001", "入单人　：张三", "入单时间：11:35", "--------------------------------------",
                 "房台", "菜品", "数量", "A01", "宫保鸡丁盖浇饭", "2", "加蛋加辣加葱", "少辣少油少盐多醋多葱", "多蒜",
                 "A02", "可乐", "1", "", "凉菜" }, lines);
+            // an order without its sum row prints without the order's header
+            Assert.Equal(new[] { "划菜单", "--------------------------------------", "房台" },
+                Ticket("H54P", Order.SkipWhile(cell => cell != "csdetail").ToArray()).Take(3));
         }
 
         [Fact]

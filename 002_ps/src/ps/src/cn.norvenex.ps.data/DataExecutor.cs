@@ -76,9 +76,9 @@ namespace cn.norvenex.ps.data
 		{
 			try
 			{
-				if(getSqlConnection().State!=ConnectionState.Closed)
+				if(sqlConn!=null&&sqlConn.State!=ConnectionState.Closed)
 				{
-					getSqlConnection().Close();
+					sqlConn.Close();
 				}
 			}catch(SqlException e)
 			{

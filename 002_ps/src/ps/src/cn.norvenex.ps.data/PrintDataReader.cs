@@ -32,20 +32,26 @@ namespace cn.norvenex.ps.data
 			sql+=ConnStrBuilder.getWhereClause();
 			//执行sql
 			SqlDataReader resultSet= DataExecutor.executeQuery(sql);
-			//读取并组装printvo
-			while(resultSet.Read())
+			//读取并组装printvo，出错时也关闭结果集
+			try
 			{
-				//存储结果集的每行数据
-				string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
-				string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
-				string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
-				string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
-				PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
-				printList.Add(printVO);
+				while(resultSet.Read())
+				{
+					//存储结果集的每行数据
+					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
+					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
+					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
+					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
+					PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
+					printList.Add(printVO);
+				}
 			}
-			if(resultSet!=null)
+			finally
 			{
-				resultSet.Close();
+				if(resultSet!=null)
+				{
+					resultSet.Close();
+				}
 			}
 			return printList;
 		}
@@ -59,20 +65,26 @@ namespace cn.norvenex.ps.data
 			sql+=ConnStrBuilder.getWhereClause();
 			//执行sql
 			SqlDataReader resultSet= DataExecutor.executeQuery(sql);
-			//读取并组装printvo
-			while(resultSet.Read())
+			//读取并组装printvo，出错时也关闭结果集
+			try
 			{
-				//存储结果集的每行数据
-				string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
-				string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
-				string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
-				string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
-				PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
-				printList.Add(printVO);
+				while(resultSet.Read())
+				{
+					//存储结果集的每行数据
+					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
+					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
+					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
+					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
+					PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
+					printList.Add(printVO);
+				}
 			}
-			if(resultSet!=null)
+			finally
 			{
-				resultSet.Close();
+				if(resultSet!=null)
+				{
+					resultSet.Close();
+				}
 			}
 			return printList;
 		}

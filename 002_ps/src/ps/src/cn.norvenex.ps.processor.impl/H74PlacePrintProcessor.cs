@@ -27,8 +27,10 @@ namespace cn.norvenex.ps.processor.impl
 			ArrayList result = new ArrayList();
 			result.Add(new PrintItem("划菜单",80,true,titleFont));
 			//消费单头
-			Row csdetailRow = (Row)content.getRowsByScope("csdetail")[0];
-			Row csSumRow    = (Row)content.getRowsByScope("sum")[0];
+			ArrayList csdetailRows = content.getRowsByScope("csdetail");
+			ArrayList csSumRows    = content.getRowsByScope("sum");
+			Row csdetailRow = csdetailRows.Count>0?(Row)csdetailRows[0]:null;
+			Row csSumRow    = csSumRows.Count>0?(Row)csSumRows[0]:null;
 
 			if(csSumRow!=null)
 			{

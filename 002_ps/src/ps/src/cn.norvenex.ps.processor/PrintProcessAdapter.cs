@@ -16,6 +16,8 @@ namespace cn.norvenex.ps.processor
 		protected cn.norvenex.ps.xml.Content content = null;
 			
 		ArrayList printItemList=null;
+		//打印格式，各打印项共用
+		private StringFormat stringFormat = new StringFormat();
 		
 		public PrintProcessAdapter()
 		{
@@ -53,7 +55,7 @@ namespace cn.norvenex.ps.processor
 					{ 
 						break; 
 					}
-					e.Graphics.DrawString(printItem.Text,printItem.PrintFont,Brushes.Black,x,y,new StringFormat());
+					e.Graphics.DrawString(printItem.Text,printItem.PrintFont,Brushes.Black,x,y,stringFormat);
 					printItemList.Remove(printItem);  
 				}  
 				if(printItemList.Count>0)

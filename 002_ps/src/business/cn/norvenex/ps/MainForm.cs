@@ -112,7 +112,7 @@ namespace cn.norvenex.ps {
 			try {
 				DataExecutor.closeSqlConnection();
 			} catch(Exception) {
-				// the database is down: there is nothing left to close
+				// the connection failed to close: the window closes all the same
 			}
 		}
 	}

@@ -90,6 +90,28 @@ namespace CallNotify.Tests
         }
 
         [Fact]
+        public void ItsHostGoesOnAfterALineThatFails()
+        {
+            Environment.SetEnvironmentVariable("HBME_DEVICES", "1");
+            TextReader input = Console.In;
+            TextWriter output = Console.Out;
+            StringWriter printed = new StringWriter();
+            try
+            {
+                Console.SetIn(new StringReader("Dial x 13912345678 11\nCheckDevice\n"));
+                Console.SetOut(printed);
+                ControlHost.Program.Main(new[] { typeof(cn.norvenex.callnotify.CallNotify).Assembly.Location, typeof(cn.norvenex.callnotify.CallNotify).FullName });
+            }
+            finally
+            {
+                Console.SetIn(input);
+                Console.SetOut(output);
+            }
+            Assert.StartsWith("Dial x 13912345678 11: ", printed.ToString());
+            Assert.EndsWith("CheckDevice = 1", printed.ToString().Trim());
+        }
+
+        [Fact]
         public void IsSafeToScript()
         {
             int supported, enabled;

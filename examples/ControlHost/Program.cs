@@ -40,7 +40,15 @@ namespace ControlHost
             {
                 if (line.Trim().Length > 0)
                 {
-                    Call(control, line);
+                    try
+                    {
+                        Call(control, line);
+                    }
+                    catch (Exception e)
+                    {
+                        // as the page's script error: told, and the next line goes on
+                        Console.WriteLine(line + ": " + (e.InnerException ?? e).Message);
+                    }
                 }
                 Application.DoEvents();
             }
@@ -81,7 +89,8 @@ namespace ControlHost
                     {
                         word = File.ReadAllText(word.Substring(1));
                     }
-                    values[i] = Convert.ChangeType(word, parameters[i].ParameterType);
+                    Type type = parameters[i].ParameterType;
+                    values[i] = Convert.ChangeType(word, type.IsByRef ? type.GetElementType() : type);
                 }
             }
             object result = method.Invoke(target, values);

@@ -69,8 +69,8 @@ namespace cn.norvenex.ps.processor
 			processors.Add(bsP8NoWrap.getIdentifier(),bsP8NoWrap);
             IPrintProcessor BSP54NoWrapPrintProcessor = new BSP54NoWrapPrintProcessor();
             processors.Add(BSP54NoWrapPrintProcessor.getIdentifier(), BSP54NoWrapPrintProcessor);
-            IPrintProcessor EVVARIXPrintProcessor = new EVVARIXPrintProcessor();
-            processors.Add(EVVARIXPrintProcessor.getIdentifier(), EVVARIXPrintProcessor);
+            IPrintProcessor BSQQ54PrintProcessor = new BSQQ54PrintProcessor();
+            processors.Add(BSQQ54PrintProcessor.getIdentifier(), BSQQ54PrintProcessor);
             IPrintProcessor BSPrepayP8PrintProcessor = new BSPrepayP8PrintProcessor();
             processors.Add(BSPrepayP8PrintProcessor.getIdentifier(), BSPrepayP8PrintProcessor);
             IPrintProcessor CardPrintProcessor = new CardPrintProcessor();

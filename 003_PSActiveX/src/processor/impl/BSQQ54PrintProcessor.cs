@@ -9,13 +9,13 @@ namespace cn.norvenex.ps.processor.impl
 	/// <summary>
 	/// 餐厅打印处理器
 	/// </summary>
-	public class EVVARIXPrintProcessor:PrintProcessAdapter
+	public class BSQQ54PrintProcessor:PrintProcessAdapter
 	{		
 		private Font chamberFont = new Font("经典繁淡古", 16, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 		private Font yearFont = new Font("黑体", 12, FontStyle.Regular, GraphicsUnit.Pixel,134);
 		private Font textFont = new Font("黑体", 9, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 		
-		public EVVARIXPrintProcessor()
+		public BSQQ54PrintProcessor()
 		{	
 			
 		}

@@ -38,7 +38,7 @@ namespace cn.norvenex.ps.processor {
 			IPrintProcessor pp1 = new OIGenlPrintProcessor();
 			processors.Add(pp1.getIdentifier(),pp1);
 
-			IPrintProcessor pp2 = new O54GenIPrintProcessor();
+			IPrintProcessor pp2 = new O54GenlPrintProcessor();
 			processors.Add(pp2.getIdentifier(),pp2);
 
 			IPrintProcessor pp3 = new OutItemSheetPrintProcessor();

@@ -7,11 +7,11 @@ using System.Collections;
 namespace cn.norvenex.ps.processor.impl
 {
 	/// <summary>
-	/// O54GenIPrintProcessor 的摘要说明。
+	/// O54GenlPrintProcessor 的摘要说明。
 	/// </summary>
-	public class O54GenIPrintProcessor:PrintProcessAdapter
+	public class O54GenlPrintProcessor:PrintProcessAdapter
 	{
-		public O54GenIPrintProcessor()
+		public O54GenlPrintProcessor()
 		{
 		}
 

@@ -61,10 +61,10 @@ namespace cn.norvenex.ps.processor.impl
 			string tel = tempRow.getCellText("telphone");
 		
 			tempRow = (Row)content.getRowsByScope("balancesheet")[0];
-			string no = tempRow.Id;
+			string balancesheet_id = tempRow.Id;
 			
 			pItemList.Add(new PrintItem("消费单："+tempRow.getCellText("consumesheet_no"),0f,true,textFont));
-			pItemList.Add(new PrintItem("结算单："+no,0f,true,textFont));
+			pItemList.Add(new PrintItem("结算单："+balancesheet_id,0f,true,textFont));
 
 			string member = tempRow.getCellText("member_no");
 			if(member!=null && member.Length>0){
@@ -101,10 +101,10 @@ namespace cn.norvenex.ps.processor.impl
 			string cal_sum = tempRow.getCellText("cal_sum");
 			pItemList.Add(new PrintItem("--------------------------------------",0f,true,textFont));
 			
-			string v = tempRow.getCellText("place_no");
-			if(v.Length>10)
-				v = v.Substring(0,10);
-			pItemList.Add(new PrintItem("房台："+v,0f,true,textFont));
+			string place_no = tempRow.getCellText("place_no");
+			if(place_no.Length>10)
+				place_no = place_no.Substring(0,10);
+			pItemList.Add(new PrintItem("房台："+place_no,0f,true,textFont));
 			pItemList.Add(new PrintItem("客数："+tempRow.getCellText("person_num")+"位",160f,false,textFont));
 
 			pItemList.Add(new PrintItem("序号",0f,true,textFont));

@@ -37,7 +37,7 @@ namespace cn.norvenex.ps.processor.impl
 			pItemList.Add(new PrintItem("--------------------------------------",0f,26f,textFont));
 
 			tempRow = (Row)content.getRowsByScope("balancesheet")[0];
-			string no = tempRow.Id;
+			string balancesheet_id = tempRow.Id;
 			string place_no = tempRow.getCellText("place_no");
 			if(place_no.Length>12){
 				place_no = place_no.Substring(0,12);
@@ -52,7 +52,7 @@ namespace cn.norvenex.ps.processor.impl
 
 			pItemList.Add(new PrintItem("结算人/时间："+tempRow.getCellText("balemp_name")+" "+balance_time,0f,72f,textFont));
 			pItemList.Add(new PrintItem("消费单："+tempRow.getCellText("consumesheet_no"),0f,90f,textFont));
-			pItemList.Add(new PrintItem("结算单："+no,0f,108f,textFont));
+			pItemList.Add(new PrintItem("结算单："+balancesheet_id,0f,108f,textFont));
 			pItemList.Add(new PrintItem("--------------------------------------",0f,126f,textFont));
 			return pItemList;
 		}
@@ -70,13 +70,13 @@ namespace cn.norvenex.ps.processor.impl
 			
 			
 			tempRow = (Row)content.getRowsByScope("balancesheet")[0];
-			string no = tempRow.Id;
+			string balancesheet_id = tempRow.Id;
 					
 			discount = tempRow.getCellText("input_discount");
 			string discount_sum = tempRow.getCellText("discount_sum");
 			string zeroSum = tempRow.getCellText("zero");
 			servicefee_sum = tempRow.getCellText("servicefee_sum");
-			string servcie_rate = tempRow.getCellText("service_rate");
+			string service_rate = tempRow.getCellText("service_rate");
 			balance_sum = tempRow.getCellText("balance_sum");
 			string cal_sum = tempRow.getCellText("cal_sum");
 
@@ -105,8 +105,8 @@ namespace cn.norvenex.ps.processor.impl
 				if(quantity!=null)
 					quantity = quantity.Trim();
 				if(unit_price!=null && unit_price.Length>2){
-					String tt = unit_price.Substring(unit_price.Length-1,1);
-					if(tt.Equals("0"))
+					String lastChar = unit_price.Substring(unit_price.Length-1,1);
+					if(lastChar.Equals("0"))
 						unit_price = unit_price.Substring(0,unit_price.Length-2);
 				}
 				pItemList.Add(new PrintItem(unit_price+"/"+quantity,116f,false,textFont));
@@ -120,7 +120,7 @@ namespace cn.norvenex.ps.processor.impl
 				pItemList.Add(new PrintItem(discount,180f,false,yearFont));
 			}
 			pItemList.Add(new PrintItem("服务费：",0f,true,yearFont));
-			pItemList.Add(new PrintItem(servcie_rate,80f,false,yearFont));
+			pItemList.Add(new PrintItem(service_rate,80f,false,yearFont));
 			pItemList.Add(new PrintItem(servicefee_sum,140f,false,yearFont));
 			pItemList.Add(new PrintItem("总 计：",0f,true,yearFont));
 			pItemList.Add(new PrintItem(balance_sum,140f,false,yearFont));

@@ -106,7 +106,7 @@ namespace cn.norvenex.ps.processor.impl
 			printItemList.Add(new PrintItem("菜品", 40, false,textFont));
 			printItemList.Add(new PrintItem("数量", 139, false,textFont));
 			printItemList.Add(new PrintItem("应收金额", 182, false,textFont));
-			int iii = 1;
+			int indexNo = 1;
 			ArrayList sheetDetailList = content.getRowsByScope("sheetdetail");
 			foreach(Row srow in sheetDetailList) {
 				if (srow.getCellText("issuititem_flag") != null && 
@@ -115,9 +115,9 @@ namespace cn.norvenex.ps.processor.impl
 				} else
 				if (srow.getCellText("isdiscount_flag") != null && 
 					srow.getCellText("isdiscount_flag").Equals("Y")) {
-					printItemList.Add(new PrintItem((iii++)+"#", 0, true,textFont));
+					printItemList.Add(new PrintItem((indexNo++)+"#", 0, true,textFont));
 				} else {
-					printItemList.Add(new PrintItem(""+(iii++), 0, true,textFont));
+					printItemList.Add(new PrintItem(""+(indexNo++), 0, true,textFont));
 				}
 				string consumeItemName = srow.getCellText("consumeitem_name");
 				if (consumeItemName.Length > 7) {

@@ -108,7 +108,7 @@ namespace cn.norvenex.ps.processor.impl
 			printItemList.Add(new PrintItem("菜品", 40, false,textFont));
 			printItemList.Add(new PrintItem("数量", 98, false,textFont));
 			printItemList.Add(new PrintItem("应收金额", 130, false,textFont));
-			int iii = 1;
+			int indexNo = 1;
 			ArrayList sheetDetailList = content.getRowsByScope("sheetdetail");
 			foreach(Row srow in sheetDetailList) {
 				if (srow.getCellText("issuititem_flag") != null && 
@@ -117,9 +117,9 @@ namespace cn.norvenex.ps.processor.impl
 				} else
 				if (srow.getCellText("isdiscount_flag") != null && 
 					srow.getCellText("isdiscount_flag").Equals("Y")) {
-					printItemList.Add(new PrintItem((iii++)+"#", 0, true,textFont));
+					printItemList.Add(new PrintItem((indexNo++)+"#", 0, true,textFont));
 				} else {
-					printItemList.Add(new PrintItem(""+(iii++), 0, true,textFont));
+					printItemList.Add(new PrintItem(""+(indexNo++), 0, true,textFont));
 				}
 				
 				//只取固定长度的菜名，以免太长

@@ -81,10 +81,10 @@ namespace cn.norvenex.ps.processor.impl
 			printItemList.Add(new PrintItem("菜品", 40, false,textFont));
 			printItemList.Add(new PrintItem("数量", 108, false,textFont));
 			printItemList.Add(new PrintItem("金额", 156, false,textFont));
-			int iii = 1;
+			int indexNo = 1;
 			ArrayList sheetDetailList = content.getRowsByScope("csdetail");
 			foreach(Row srow in sheetDetailList) {
-				printItemList.Add(new PrintItem(""+(iii++), 0, true,textFont));
+				printItemList.Add(new PrintItem(""+(indexNo++), 0, true,textFont));
 			
 				string consumeItemName = srow.getCellText("consumeitem_name");
 				if (consumeItemName.Length > 5)

@@ -37,11 +37,11 @@ namespace cn.norvenex.ps.processor.impl
 			printItemList.Add(new PrintItem("-------------------------------------", 0, true,textFont));	
 			
 			Row row = (Row) content.getRowsByScope("sum")[0];			
-			string consumenSheetNo = row.Id;
+			string consumeSheetNo = row.Id;
 			if (row.getCellText("istogo_flag").Equals("Y")) {
-				consumenSheetNo = consumenSheetNo + "(外卖)";
+				consumeSheetNo = consumeSheetNo + "(外卖)";
 			}
-			printItemList.Add(new PrintItem("消费单："+consumenSheetNo, 0, true,textFont));
+			printItemList.Add(new PrintItem("消费单："+consumeSheetNo, 0, true,textFont));
 			
 			string consumeTime = row.getCellText("consume_time");
 			if (consumeTime!=null && consumeTime.Length>10) {
@@ -64,10 +64,10 @@ namespace cn.norvenex.ps.processor.impl
 			printItemList.Add(new PrintItem("菜品", 40, false,textFont));
 			printItemList.Add(new PrintItem("数量", 108, false,textFont));
 			printItemList.Add(new PrintItem("金额", 156, false,textFont));
-			int iii = 1;
+			int indexNo = 1;
 			ArrayList sheetDetailList = content.getRowsByScope("csdetail");
 			foreach(Row srow in sheetDetailList) {
-			printItemList.Add(new PrintItem(""+(iii++), 0, true,textFont));
+			printItemList.Add(new PrintItem(""+(indexNo++), 0, true,textFont));
 				printItemList.Add(new PrintItem("***", 40, false,textFont));
 				printItemList.Add(new PrintItem(srow.getCellText("quantity")+"/"+srow.getCellText("unit_name"), 102, false,textFont));		
 				

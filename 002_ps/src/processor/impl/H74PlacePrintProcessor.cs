@@ -14,10 +14,10 @@ namespace cn.norvenex.ps.processor.impl
 		public H74PlacePrintProcessor()
 		{
 		}
-		private System.Drawing.Font titleFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font placeFont = new System.Drawing.Font("黑体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font numberFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font titleFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font placeFont = new System.Drawing.Font("黑体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font numberFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
 		public override string getIdentifier()
 		{
 			return "H74P";

@@ -15,8 +15,8 @@ namespace cn.norvenex.ps.processor.impl
 		{
 		}
 
-		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font itemFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 10, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font itemFont = new System.Drawing.Font("黑体", 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
 		
 		public override string getIdentifier()
 		{

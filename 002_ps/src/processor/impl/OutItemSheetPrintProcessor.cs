@@ -10,9 +10,9 @@ namespace cn.norvenex.ps.processor.impl
 	/// </summary>
 	public class OutItemSheetPrintProcessor:PrintProcessAdapter
 	{
-		private System.Drawing.Font titleFont = new System.Drawing.Font("黑体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font quantityFont = new System.Drawing.Font("黑体", 12, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
-		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(134)));
+		private System.Drawing.Font titleFont = new System.Drawing.Font("黑体", 14, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font quantityFont = new System.Drawing.Font("黑体", 12, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
+		private System.Drawing.Font textFont = new System.Drawing.Font("黑体", 9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, 134);
 		
 		public OutItemSheetPrintProcessor()
 		{

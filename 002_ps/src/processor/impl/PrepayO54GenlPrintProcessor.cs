@@ -16,9 +16,9 @@ namespace cn.norvenex.ps.processor.impl {
 			return "PO54";
 		}
 
-		private Font textFont = new Font("黑体",9.5F,FontStyle.Regular,GraphicsUnit.Pixel,new System.Byte());
-		private Font quantityFont = new Font("黑体", 10.5F, FontStyle.Regular, GraphicsUnit.Pixel, new System.Byte());
-		private Font spareFont = new Font("黑体", 6.5F, FontStyle.Regular, GraphicsUnit.Pixel, new System.Byte());
+		private Font textFont = new Font("黑体",9.5F,FontStyle.Regular,GraphicsUnit.Pixel,0);
+		private Font quantityFont = new Font("黑体", 10.5F, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+		private Font spareFont = new Font("黑体", 6.5F, FontStyle.Regular, GraphicsUnit.Pixel, 0);
 		
 		public override ArrayList getPrintItemList() {
 

@@ -14,8 +14,8 @@ namespace cn.norvenex.ps.processor.impl
 		{
 		}
 
-		private Font textFont = new Font("黑体",10,FontStyle.Regular,GraphicsUnit.Pixel,(byte)134);
-		private Font itemFont = new Font("黑体", 16, FontStyle.Regular, GraphicsUnit.Pixel, (byte)134);
+		private Font textFont = new Font("黑体",10,FontStyle.Regular,GraphicsUnit.Pixel,134);
+		private Font itemFont = new Font("黑体", 16, FontStyle.Regular, GraphicsUnit.Pixel, 134);
 
 		public override string getIdentifier()
 		{

@@ -11,9 +11,9 @@ public class PrepayOutItemSheetPrintProcessor : PrintProcessAdapter {
 public PrepayOutItemSheetPrintProcessor() {
 }
 
-private Font titleFont = new Font("黑体",14,FontStyle.Regular,GraphicsUnit.Pixel,(byte)134);
-private Font quantityFont = new Font("黑体",12,FontStyle.Regular,GraphicsUnit.Pixel,(byte)134);
-private Font textFont = new Font("黑体",9,FontStyle.Regular,GraphicsUnit.Pixel,(byte)134);
+private Font titleFont = new Font("黑体",14,FontStyle.Regular,GraphicsUnit.Pixel,134);
+private Font quantityFont = new Font("黑体",12,FontStyle.Regular,GraphicsUnit.Pixel,134);
+private Font textFont = new Font("黑体",9,FontStyle.Regular,GraphicsUnit.Pixel,134);
 
 public override string getIdentifier() {
 return "PEG2";

@@ -5,9 +5,9 @@ using cn.norvenex.ps.xml;
 namespace cn.norvenex.ps.processor.impl{
     public class BSP54PlacePrintProcessor:PrintProcessAdapter{
 
-        private Font chamberFont=new Font("黑体",16,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
-        private Font yearFont=new Font("黑体",12,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
-        private Font textFont=new Font("黑体",9,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
+        private Font chamberFont=new Font("黑体",16,FontStyle.Regular,GraphicsUnit.Point,134);
+        private Font yearFont=new Font("黑体",12,FontStyle.Regular,GraphicsUnit.Point,134);
+        private Font textFont=new Font("黑体",9,FontStyle.Regular,GraphicsUnit.Point,134);
 
         public BSP54PlacePrintProcessor(){
         }
@@ -106,11 +106,11 @@ namespace cn.norvenex.ps.processor.impl{
             int index=1;
             ArrayList sheetdetails=content.getRowsByScope("sheetdetail");
             foreach(Row detailrow in sheetdetails){
-                string issuititem_flag=(string)detailrow.getCellText("issuititem_flag");
+                string issuititem_flag=detailrow.getCellText("issuititem_flag");
                 if ((issuititem_flag!=null)&&issuititem_flag.Equals("Y")){//总单菜是*号表示
                     items.Add(new PrintItem("*",0,true,textFont));     
                 }else{
-                    string isdiscount_flag=(string)detailrow.getCellText("isdiscount_flag");
+                    string isdiscount_flag=detailrow.getCellText("isdiscount_flag");
                     if ((isdiscount_flag!=null)&&isdiscount_flag.Equals("Y")){                
                         items.Add(new PrintItem(index+++"#",0,true,textFont));        
                     }else{
@@ -126,7 +126,7 @@ namespace cn.norvenex.ps.processor.impl{
                     items.Add(new PrintItem(detailrow.getCellText("quantity")+"/"+detailrow.getCellText("unit_name"),78,false,textFont));        
                 }
                 string sub_sum=detailrow.getCellText("sub_sum");
-                string ispresent_flag=(string)detailrow.getCellText("ispresent_flag");
+                string ispresent_flag=detailrow.getCellText("ispresent_flag");
                 if ((ispresent_flag!=null)&&ispresent_flag.Equals("Y")){
                     sub_sum+="(送)";
                 }

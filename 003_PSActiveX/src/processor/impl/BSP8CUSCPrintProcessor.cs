@@ -6,9 +6,9 @@ using cn.norvenex.ps.xml;
 namespace cn.norvenex.ps.processor.impl{
     public class BSP8CUSCPrintProcessor:PrintProcessAdapter{
 
-        private Font chamberFont=new Font("宋体",16,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
-        private Font yearFont=new Font("宋体",12,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
-        private Font textFont=new Font("宋体",10,FontStyle.Regular,GraphicsUnit.Point,((byte)(134)));
+        private Font chamberFont=new Font("宋体",16,FontStyle.Regular,GraphicsUnit.Point,134);
+        private Font yearFont=new Font("宋体",12,FontStyle.Regular,GraphicsUnit.Point,134);
+        private Font textFont=new Font("宋体",10,FontStyle.Regular,GraphicsUnit.Point,134);
 
         public BSP8CUSCPrintProcessor(){
         }
@@ -80,11 +80,11 @@ namespace cn.norvenex.ps.processor.impl{
             int index=1;
             ArrayList sheetdetails=content.getRowsByScope("sheetdetail");
             foreach(Row detailrow in sheetdetails){
-                string issuititem_flag=(string)detailrow.getCellText("issuititem_flag");
+                string issuititem_flag=detailrow.getCellText("issuititem_flag");
                 if ((issuititem_flag!=null)&&issuititem_flag.Equals("Y")){//总单菜是*号表示
                     items.Add(new PrintItem("*",0,true,textFont));     
                 }else{
-                    string isdiscount_flag=(string)detailrow.getCellText("isdiscount_flag");
+                    string isdiscount_flag=detailrow.getCellText("isdiscount_flag");
                     if ((isdiscount_flag!=null)&&isdiscount_flag.Equals("Y")){                
                         items.Add(new PrintItem(index+++"#",0,true,textFont));        
                     }else{
@@ -98,7 +98,7 @@ namespace cn.norvenex.ps.processor.impl{
                 items.Add(new PrintItem(consumeitem_name,30,false,textFont));        
                 items.Add(new PrintItem(detailrow.getCellText("quantity"),114,false,textFont));        
                 string sub_sum=detailrow.getCellText("sub_sum");
-                string ispresent_flag=(string)detailrow.getCellText("ispresent_flag");
+                string ispresent_flag=detailrow.getCellText("ispresent_flag");
                 if ((ispresent_flag!=null)&&ispresent_flag.Equals("Y")){
                     sub_sum+="(送)";
                 }

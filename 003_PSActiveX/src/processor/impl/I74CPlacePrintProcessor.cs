@@ -44,8 +44,8 @@ namespace cn.norvenex.ps.processor.impl
             Row rowTogo = (Row)content.getRowsByScope("togo")[0];
             printItemList.Add(new PrintItem("   ", 0, true, titleFont));
             printItemList.Add(new PrintItem("    ", 0, true, titleFont));
-            int printX = (int)(((11 - length) * 135) / 11);
-            printItemList.Add(new PrintItem(chamberName, (float)printX, true, chamberFont));
+            int printX = (11 - length) * 135 / 11;
+            printItemList.Add(new PrintItem(chamberName, printX, true, chamberFont));
 			printItemList.Add(new PrintItem("-------------------------------------", 0, true, textFont));
             
             row = (Row)content.getRowsByScope("csdetail")[0];

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using cn.norvenex.callnotify;
 
 namespace cn.norvenex.callnotify
 {

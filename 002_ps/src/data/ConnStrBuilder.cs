@@ -83,7 +83,7 @@ namespace cn.norvenex.ps.data
 			string password =xmlE_datasource.Attributes.GetNamedItem(XML_A_PASSWORD).Value;
 		
 			//生成连接字符串
-			connStr = "" + CONN_STR_TEMPLATE;
+			connStr = CONN_STR_TEMPLATE;
 			connStr = connStr.Replace("${id}",id);
 			connStr = connStr.Replace("${catalog}",catalog);
 			connStr = connStr.Replace("${user}",user);

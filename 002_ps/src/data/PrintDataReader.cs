@@ -38,10 +38,10 @@ namespace cn.norvenex.ps.data
 				while(resultSet.Read())
 				{
 					//存储结果集的每行数据
-					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
-					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
-					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
-					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
+					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);
+					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);
+					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);
+					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);
 					PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
 					printList.Add(printVO);
 				}
@@ -71,10 +71,10 @@ namespace cn.norvenex.ps.data
 				while(resultSet.Read())
 				{
 					//存储结果集的每行数据
-					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);;
-					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);;
-					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);; 
-					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);;
+					string print_pkno	    =resultSet.IsDBNull(0)?"":resultSet.GetString(0);
+					string printer_name    =resultSet.IsDBNull(1)?"":resultSet.GetString(1);
+					string printtype_code =resultSet.IsDBNull(2)?"":resultSet.GetString(2);
+					string print_content   =resultSet.IsDBNull(3)?"":resultSet.GetString(3);
 					PrintVO printVO = new PrintVO(print_pkno,printer_name,printtype_code,print_content);
 					printList.Add(printVO);
 				}

@@ -24,7 +24,6 @@ namespace cn.norvenex.ps.processor
 		}
 		public void print(PrintPageEventArgs e)
 		{
-			float leftMargin = getLeftMargin();
 			float rowInterval = getRowInterval();
 			float x = 0 ; 
 			float y = getTopMargin();

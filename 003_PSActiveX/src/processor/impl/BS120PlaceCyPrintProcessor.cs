@@ -31,8 +31,7 @@ namespace cn.norvenex.ps.processor.impl
 		 */
 		public override ArrayList getPreItemList()
 		{
-			ArrayList preCellItem = new ArrayList();
-			return preCellItem;
+			return new ArrayList();
 		}
 		
 		/**
@@ -239,8 +238,7 @@ namespace cn.norvenex.ps.processor.impl
 		 */
 		public override ArrayList getPostItemList()
 		{
-			ArrayList postCellItem = new ArrayList();
-			return postCellItem;
+			return new ArrayList();
 		}
 		
 		/**

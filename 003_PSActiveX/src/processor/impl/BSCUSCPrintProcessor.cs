@@ -151,8 +151,7 @@ namespace cn.norvenex.ps.processor.impl
 		 */
 		public override ArrayList getPostItemList()
 		{
-			ArrayList postCellItem = new ArrayList();
-			return postCellItem;
+			return new ArrayList();
 		}
 		
 		/**

@@ -30,8 +30,7 @@ namespace cn.norvenex.ps.processor.impl
 		 */
 		public override ArrayList getPreItemList()
 		{
-			ArrayList preCellItem = new ArrayList();
-			return preCellItem;
+			return new ArrayList();
 		}
 		
 		/**
@@ -39,8 +38,7 @@ namespace cn.norvenex.ps.processor.impl
 		 */
 		public override ArrayList getPostItemList()
 		{
-			ArrayList postCellItem = new ArrayList();
-			return postCellItem;
+			return new ArrayList();
 		}
 		
 		/**

@@ -30,8 +30,8 @@ namespace cn.norvenex.ps.processor
 			try
 			{ 
 				PrintItem last = null;
-				int pageIndex = 0;
-				while(printItemList.Count>0&&pageIndex < this.getPageCount())
+				int pageLineCount = 0;
+				while(printItemList.Count>0&&pageLineCount < this.getPageLineCount())
 				{
 					//取出要打印的第一条信息
 					PrintItem printItem = (PrintItem)printItemList[0];
@@ -46,11 +46,11 @@ namespace cn.norvenex.ps.processor
 						{
 							last = printItem;
 						}
-						pageIndex++;
+						pageLineCount++;
 						y += rowInterval + last.PrintFont.GetHeight(e.Graphics);
 						last = printItem;
 					} 
-					if(pageIndex==getPageCount()) 
+					if(pageLineCount==getPageLineCount()) 
 					{ 
 						break; 
 					}
@@ -79,7 +79,7 @@ namespace cn.norvenex.ps.processor
 		
 		public abstract string getIdentifier();
 		public abstract ArrayList getPrintItemList();
-		public abstract int getPageCount();
+		public abstract int getPageLineCount();
 		public abstract float getTopMargin();
 		public abstract float getLeftMargin();
 		public abstract float getRowInterval();

@@ -52,9 +52,9 @@ namespace cn.norvenex.ps.processor
 		public abstract ArrayList getPostItemList();
 		
 		/**
-		 * 打印页数
+		 * 每页行数
 		 */		
-		public abstract int getPageCount();
+		public abstract int getPageLineCount();
 		
 		/**
 		 * 打印边距
@@ -106,10 +106,10 @@ namespace cn.norvenex.ps.processor
 			{
 			
 				PrintItem lastPrintItem = null;//上一个打印项
-				int currentPageNum = 0; //当前页行数
+				int pageLineCount = 0; //当前页行数
 			
 				//打印体
-				while(printItemList.Count > 0 && currentPageNum < this.getPageCount())
+				while(printItemList.Count > 0 && pageLineCount < this.getPageLineCount())
 				{
 					PrintItem currentPrintItem = (PrintItem)this.printItemList[0];
 					currentPointX = leftMargin + this.getColInterval() + currentPrintItem.PrintX;
@@ -120,12 +120,12 @@ namespace cn.norvenex.ps.processor
 						{
 							lastPrintItem = currentPrintItem;
 						}
-						currentPageNum ++;
+						pageLineCount ++;
 						currentPointY = currentPointY + rowInterval + lastPrintItem.PrintFont.GetHeight(e.Graphics);
 						lastPrintItem = currentPrintItem;
 					}
 				
-					if(currentPageNum == this.getPageCount())
+					if(pageLineCount == this.getPageLineCount())
 					{
 						break;
 					}

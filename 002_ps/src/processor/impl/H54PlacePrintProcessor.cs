@@ -85,7 +85,7 @@ namespace cn.norvenex.ps.processor.impl
 		}
 		
 		//参数可设置
-		public override int getPageCount()
+		public override int getPageLineCount()
 		{
 			return 56;
 		}

@@ -82,7 +82,7 @@ namespace cn.norvenex.ps.processor.impl {
 		}
 
 
-		public override int getPageCount() {
+		public override int getPageLineCount() {
 
 			return 20000;
 		}

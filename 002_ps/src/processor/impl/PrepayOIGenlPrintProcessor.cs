@@ -77,7 +77,7 @@ namespace cn.norvenex.ps.processor.impl
 			return retList;
 		}
 
-		public override int getPageCount()
+		public override int getPageLineCount()
 		{
 			return 10000;
 		}

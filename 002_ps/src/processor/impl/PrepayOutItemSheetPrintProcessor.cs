@@ -97,7 +97,7 @@ retList.Add(new PrintItem("入单时间："+ madetime,0,true,textFont));
 return retList;
 }
 
-public override int getPageCount() {
+public override int getPageLineCount() {
     return 62;
 }
 

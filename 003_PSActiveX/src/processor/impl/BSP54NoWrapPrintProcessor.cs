@@ -191,7 +191,7 @@ namespace cn.norvenex.ps.processor.impl{
             return 0;
         }
 
-        public override int getPageCount(){
+        public override int getPageLineCount(){
             return 56;
         }
 

@@ -132,7 +132,7 @@ namespace cn.norvenex.ps.processor.impl{
             return 126;
         }
 
-        public override int getPageCount(){
+        public override int getPageLineCount(){
             return 500;
         }
 

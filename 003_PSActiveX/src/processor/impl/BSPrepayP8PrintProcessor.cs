@@ -194,7 +194,7 @@ namespace cn.norvenex.ps.processor.impl
 		public override int getBodyY() {
 			return 0;
 		}
-		public override int getPageCount() {
+		public override int getPageLineCount() {
 			return 62;
 		}
 		public override float getTopMargin() {

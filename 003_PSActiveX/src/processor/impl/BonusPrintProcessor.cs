@@ -61,9 +61,9 @@ namespace cn.norvenex.ps.processor.impl
 		}
 		
 		/**
-		 * 打印页数
+		 * 每页行数
 		 */
-		public override int getPageCount()
+		public override int getPageLineCount()
 		{
 			return 10000;
 		}

@@ -65,7 +65,7 @@ namespace cn.norvenex.ps.processor.impl
 			return 0;
 		}
 
-		public override int getPageCount ()
+		public override int getPageLineCount ()
 		{
 			return 10000;
 		}

@@ -101,7 +101,7 @@ namespace cn.norvenex.ps.processor.impl
 			return 0;
 		}
 
-		public override int getPageCount ()
+		public override int getPageLineCount ()
 		{
 			return 62;
 		}
